@@ -74,8 +74,8 @@ public class AnimatableNumberUi : IUiHighlightFxContext, NumberAnimationContext
     void NumberAnimationContext.OnValueChanged(double v, bool firstUpdate)
     {
         bool flag = false;
-        // Nothing fires unless the value actually changed.
-        if (doubleValue != v) {
+        // Nothing fires unless the value changed, except on the first update (even for 0).
+        if (doubleValue != v || firstUpdate) {
             doubleValue = v;
             if (onDoubleValueChanged != null) {
                 onDoubleValueChanged(doubleValue);

@@ -80,11 +80,11 @@ public class CubePopupManager : MonoBehaviour {
             return;
 
         int curStarNum  = LevelPlayData.GetNumStarsCollected();
-        int curTarget   = SetCurTargetIdx(curStarNum);
+        int curTarget   = Mathf.Min(SetCurTargetIdx(curStarNum), Constants.nTargets.Length - 1);
 
         // Progress inside the current band. Example: targets {0,10,20}, 15 stars gives 5 of 10.
-        // The index overruns once the last target has been reached.
-        float curStar   = curStarNum - Constants.nTargets[curTarget - 1];
+        // Past the last target the bar stays full.
+        float curStar   = Mathf.Min(curStarNum, Constants.nTargets[curTarget]) - Constants.nTargets[curTarget - 1];
         float tarStar   = Constants.nTargets[curTarget] - Constants.nTargets[curTarget - 1];
 
         nextCube.SetStarPos(curStar, tarStar);

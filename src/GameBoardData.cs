@@ -136,7 +136,7 @@ public class GameBoardData
 		return CountBlockWithType (BlockTypes.goal);
 	}
 
-	public bool FindPath(Int2 startPos, int goalIndex, Action<Int2> onPoint)
+	public bool FindPath(Int2 startPos, int goalIndex, Action<Int2> onPoint = null)
 	{
 		return GameBoardFindPath.FindPath (blocks, size, startPos, goalIndex, onPoint);
 	}

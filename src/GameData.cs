@@ -313,12 +313,13 @@ public class GameData : GameDataBase
     public void OnGameOver(GameResult result)
     {
         AddPlayCount(result.gameMode);
+        int prevNumStars = LevelPlayData.GetLevelInfo(LevelPlayData.CurrentMode, LevelPlayData.CurrentStage, LevelPlayData.CurrentLevel).numStars;
 
         if (result.Succeeded) {
             LevelPlayData.OnLevelCleared(LevelPlayData.CurrentMode, LevelPlayData.CurrentStage, LevelPlayData.CurrentLevel, result);            
         }
 
-        lastGameResult = new LastGameResult() { Result = result };
+        lastGameResult = new LastGameResult() { Result = result, PrevNumStars = prevNumStars };
 
         GameCenter.Instance.ReportScore(LevelPlayData.GetNumStarsCollected(), GameCenterIds.LeaderboardId());
 

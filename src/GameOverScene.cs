@@ -25,9 +25,8 @@ public class GameOverScene : GameSceneControl {
 			gameResult = GameData.Instance.lastGameResult;
 			AnalyticsUtil.OnStartScene("GameResult " + gameResult.Result.gameMode);
 			
-			LevelInfo levelInfo = LevelPlayData.GetLevelInfo(LevelPlayData.CurrentMode, LevelPlayData.CurrentStage, LevelPlayData.CurrentLevel);
-			// Read before the result is saved, so the compare is against the previous best.
-			bool isNewReccord = gameResult.Result.StarCount > levelInfo.numStars;
+			// The level's stars before GameData.OnGameOver saved this result.
+			bool isNewReccord = gameResult.Result.StarCount > gameResult.PrevNumStars;
 			titleText.text = Translations.Instance.GetTextValue(isNewReccord ? "game result/new record" : "game result/level cleared");
 			
 			lightBulbs.Value = 0;

@@ -340,11 +340,11 @@ public class LevelPlayData {
 		int newMoveCount = result.MoveCount;
 		
 		bool moreStars = levelInfo.numStars < newStars;
-		// A record with more stars or fewer moves replaces both fields together, so fewer stars
-		// with fewer moves can lower the stored stars; bestMoveCount 0 means no record yet.
+		// A record with more stars or fewer moves is stored; each field keeps its own best (most
+		// stars, fewest moves); bestMoveCount 0 means no record yet.
 		if(moreStars || levelInfo.bestMoveCount == 0 || levelInfo.bestMoveCount > newMoveCount) {
-			levelInfo.numStars = newStars;
-			levelInfo.bestMoveCount = newMoveCount;
+			levelInfo.numStars = Mathf.Max(levelInfo.numStars, newStars);
+			levelInfo.bestMoveCount = levelInfo.bestMoveCount == 0 ? newMoveCount : Mathf.Min(levelInfo.bestMoveCount, newMoveCount);
 			
 			UpdateLevelInfo(modeID, stageID, levelID, levelInfo);
 		}

@@ -21,6 +21,7 @@ public class MoveLimit_cho : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
     {
+        CheckTargetMove();
 	}
 
     public void InitNotice()

@@ -220,7 +220,7 @@ public class VerifyLevelsPopup : MonoBehaviour, GameDataServerListener
         loadLevelResult = new LoadLevelResult
         {
             loaded = true,
-            exists = !msg.Contains("no such entity"),
+            exists = !msg.Contains("no such entity") && !msg.Contains("File not found!"),
             msg = msg,
             data = null
         };

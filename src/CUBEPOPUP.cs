@@ -1,0 +1,9 @@
+public enum CUBEPOPUP
+{
+    NULL,
+    SHARE,
+    STAR,
+    CUBE_NUM,
+    CONDITION,
+    EVENT_NOTICE,
+}

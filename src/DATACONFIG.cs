@@ -1,0 +1,9 @@
+public enum DATACONFIG
+{
+    NULL,
+    STAR,
+    STAGE,
+    LEVEL,
+    DAY,
+    HOUR,
+}

@@ -1,0 +1,4 @@
+public interface IapBuyListener {
+	void ProcessPurchase(string productId);
+	void OnPurchaseFailed(string productId);
+}

@@ -1,0 +1,3 @@
+public class IapProduct {
+	public string localizedPriceString;
+}
