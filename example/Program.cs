@@ -20,10 +20,22 @@ static class Program
     }
 
     /// <summary>
-    /// The layout values a scene file carries and the scripts read: the carousel's item spacing.
+    /// What a scene file carries beside the scene script: the carousel's item spacing, the Debug
+    /// screen's row (a Text), the ads test screen's panels.
     /// </summary>
     static void Layout(string name, GameObject root)
     {
+        if (name == "Debug") { root.GetComponent<DebugScene>().logList.itemTemplate.AddComponent<Text>(); }
+        if (name == "AdsTest")
+        {
+            for (var p = AdsTestControl.ProviderType.Admob; p <= AdsTestControl.ProviderType.UnityAds_RewardedVideo; p++)
+            {
+                var panel = new GameObject(p.ToString());
+                panel.transform.SetParent(root.transform, false);
+                panel.AddComponent<AdsTestControl>().providerType = p;
+                Host.Fill(panel.GetComponent<AdsTestControl>());
+            }
+        }
         foreach (var list in root.GetComponentsInChildren<CharListUI>(true))
         {
             list.item2.transform.localPosition = list.item1.transform.localPosition + new Vector3(300, 0, 0);

@@ -17,6 +17,8 @@ public class SceneScript : MonoBehaviour
     protected virtual void Awake()
     {
         Current = this;
+        // The log is kept from the first scene on.
+        _ = LogHistory.Instance;
     }
 
     protected virtual void Start()

@@ -1,4 +1,4 @@
-// Stand-in for the Unity Ads SDK (ad service): every placement is ready a frame after Initialize; Show answers Finished on a later frame.
+// Stand-in for the Unity Ads SDK (ad service): every placement is ready on a later frame after Initialize; Show answers Finished on a later frame.
 using System;
 
 namespace UnityEngine.Advertisements

@@ -29,6 +29,7 @@ public class CharactersTests : GameTest
 		CharListData.CurCharacter = 3;
 		GameObject root = null;
 		Host.OnSceneBuilt = (n, r) => {
+			if (n != "Characters") return;
 			root = r;
 			r.GetComponentsInChildren<CharListUI>(true)[0].item2.transform.localPosition = new Vector3(200, 0, 0);
 		};

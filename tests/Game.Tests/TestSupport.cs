@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -19,7 +20,13 @@ public abstract class GameTest : IDisposable
             if (t.IsGenericTypeDefinition) continue;
             foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 if (!f.IsInitOnly && !f.IsLiteral) f.SetValue(null, null);
-            t.TypeInitializer?.Invoke(null, null);
+            if (t.TypeInitializer == null) continue;
+            // Reflection won't run a static constructor twice; a call from emitted code does.
+            var cctor = new DynamicMethod("cctor", null, Type.EmptyTypes, t.Module, true);
+            var il = cctor.GetILGenerator();
+            il.Emit(OpCodes.Call, t.TypeInitializer);
+            il.Emit(OpCodes.Ret);
+            ((Action)cctor.CreateDelegate(typeof(Action)))();
         }
     }
 
