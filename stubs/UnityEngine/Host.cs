@@ -210,8 +210,8 @@ namespace UnityEngine
             return c;
         }
 
-        /// <summary>Fills each empty serialized reference of the component (public or [SerializeField]
-        /// fields of a GameObject, Transform or component type) with a new child object.</summary>
+        /// <summary>Fills each empty serialized reference of the component (public fields of a
+        /// GameObject, Transform or component type) with a new child object.</summary>
         public static void Fill(Component c) { Fill(c, 0); }
 
         static void Fill(Component c, int depth)
@@ -233,7 +233,7 @@ namespace UnityEngine
         {
             for (; t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized) yield return f;
+                    if (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute))) yield return f;
         }
 
         static List<Behaviour> AllBehaviours()
@@ -344,7 +344,7 @@ namespace UnityEngine
                 {
                     foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        if (!engineType && (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsNotSerialized)) continue;
+                        if (!engineType && (!f.IsPublic || f.IsDefined(typeof(NonSerializedAttribute)))) continue;
                         object v = f.GetValue(src);
                         if (CopyValue(f.FieldType, ref v, map)) f.SetValue(pair.Value, v);
                     }

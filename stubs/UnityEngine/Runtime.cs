@@ -13,7 +13,7 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
         public static float realtimeSinceStartup { get { return time; } }
-        public static int frameCount { get; internal set; }
+        internal static int frameCount { get; set; }
     }
 
     public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
@@ -26,7 +26,6 @@ namespace UnityEngine
             Application.RaiseLog(msg, string.Empty, type);
         }
         public static void Log(object message) { Write(message == null ? "Null" : message.ToString(), LogType.Log); }
-        public static void LogWarning(object message) { Write(message?.ToString(), LogType.Warning); }
         public static void LogError(object message) { Write(message?.ToString(), LogType.Error); }
         public static void LogFormat(string format, params object[] args) { Write(string.Format(format, args), LogType.Log); }
     }
@@ -54,10 +53,7 @@ namespace UnityEngine
         public static string GetString(string key) { return GetString(key, string.Empty); }
         public static string GetString(string key, string defaultValue) { return values.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
         public static void SetString(string key, string value) { values[key] = value; }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); }
         public static void DeleteAll() { values.Clear(); }
-        public static void Save() { }
     }
 
     public class TextAsset : Object
@@ -68,7 +64,6 @@ namespace UnityEngine
     }
 
     public class Texture : Object { }
-    public class Texture2D : Texture { }
     public class Sprite : Object { }
     public class Font : Object { }
     public class AudioClip : Object { }
@@ -76,7 +71,6 @@ namespace UnityEngine
     public class Material : Object
     {
         public Texture mainTexture { get; set; }
-        public Color color { get; set; } = Color.white;
     }
 
     public static class Resources
@@ -102,7 +96,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32 }
+    public enum KeyCode { None = 0, Escape = 27 }
 
     public static class Input
     {
@@ -124,14 +118,12 @@ namespace UnityEngine
     }
 
     /// <summary>A web request; the stand-in has no network, so it is done at once with an error.</summary>
-    public class WWW : IDisposable
+    public class WWW
     {
         public WWW(string url) { this.url = url; }
         public string url { get; private set; }
-        public bool isDone { get { return true; } }
         public string error { get { return "No network in the engine stand-in"; } }
         public string text { get { return string.Empty; } }
-        public void Dispose() { }
     }
 
     public class Canvas : Behaviour { }
@@ -146,7 +138,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public Material material { get; set; } = new Material();
-        public bool enabled { get; set; } = true;
     }
 
     public class Camera : Behaviour
@@ -175,11 +166,10 @@ namespace UnityEngine
         public float volume { get; set; } = 1;
         public bool loop { get; set; }
         public bool isPlaying { get; private set; }
-        /// <summary>Every clip started, in order (a stand-in has no speaker).</summary>
-        public readonly List<AudioClip> played = new List<AudioClip>();
-        public void Play() { isPlaying = clip != null; if (clip != null) played.Add(clip); }
+        // A stand-in has no speaker: playing only sets the state.
+        public void Play() { isPlaying = clip != null; }
         public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip c) { if (c != null) played.Add(c); }
+        public void PlayOneShot(AudioClip c) { }
     }
 
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
@@ -194,17 +184,15 @@ namespace UnityEngine
     /// <summary>The Android side: the activity records each call the game makes to it.</summary>
     public class AndroidJavaObject
     {
-        public readonly string className;
         public readonly List<KeyValuePair<string, object[]>> calls = new List<KeyValuePair<string, object[]>>();
-        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
         public void Call(string methodName, params object[] args) { calls.Add(new KeyValuePair<string, object[]>(methodName, args)); }
     }
 
     public class AndroidJavaClass : AndroidJavaObject
     {
         /// <summary>The one running activity, shared by every lookup.</summary>
-        public static readonly AndroidJavaObject currentActivity = new AndroidJavaObject("com.unity3d.player.UnityPlayerActivity");
-        public AndroidJavaClass(string className) : base(className) { }
+        public static readonly AndroidJavaObject currentActivity = new AndroidJavaObject();
+        public AndroidJavaClass(string className) { }
         public T GetStatic<T>(string fieldName) { return fieldName == "currentActivity" ? (T)(object)currentActivity : default(T); }
     }
 

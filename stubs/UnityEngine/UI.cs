@@ -13,7 +13,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { calls.Add(call); }
-        public void RemoveListener(UnityAction call) { calls.Remove(call); }
         public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke() { foreach (var c in calls.ToArray()) c(); }
     }
@@ -22,7 +21,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
         public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke(T0 arg0) { foreach (var c in calls.ToArray()) c(arg0); }
     }
@@ -58,8 +56,6 @@ namespace UnityEngine.EventSystems
         }
 
         public virtual void OnPointerClick(PointerEventData data) { Execute(EventTriggerType.PointerClick, data); }
-        public virtual void OnPointerDown(PointerEventData data) { Execute(EventTriggerType.PointerDown, data); }
-        public virtual void OnPointerUp(PointerEventData data) { Execute(EventTriggerType.PointerUp, data); }
         public virtual void OnBeginDrag(PointerEventData data) { Execute(EventTriggerType.BeginDrag, data); }
         public virtual void OnDrag(PointerEventData data) { Execute(EventTriggerType.Drag, data); }
         public virtual void OnEndDrag(PointerEventData data) { Execute(EventTriggerType.EndDrag, data); }
@@ -133,7 +129,6 @@ namespace UnityEngine.UI
         public class OptionData
         {
             public string text { get; set; }
-            public OptionData() { }
             public OptionData(string text) { this.text = text; }
         }
 

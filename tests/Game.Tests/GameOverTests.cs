@@ -117,6 +117,11 @@ public class GameOverTests : GameTest
 		var p = Popups(s).Single();
 		Assert.Equal("Leafy", p.txtCubeName.text);
 		Assert.Equal("10", p.txtStarCondition.text);
+		// The reveal: the box with the character, the shine fading in over 0.5 s.
+		Assert.Equal(2, p.charGacha.boxControl.CharacterId);
+		Assert.Equal(0, p.charGacha.shineImg.color.a);
+		Host.Run(0.6f);
+		Assert.Equal(1, p.charGacha.shineImg.color.a);
 		p.OnCancelBtn();
 		Assert.False(CharListData.HasCharacter(2));
 		p = Popups(s).Single();

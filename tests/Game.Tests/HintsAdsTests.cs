@@ -70,14 +70,11 @@ public class HintsAdsTests : GameTest
 		string raw = Resources.Load<TextAsset>("levels/01-01/01").text;
 		GameLevelData level = JsonIO.JsonReader.ReadFromString<GameLevelData>(JsonIO.JsonReader.ReadFromString<ResponseLevelData>(raw).data);
 		var renderer = Host.Build<PathRenderer>();
-		// ShowHint is internal to the game: reached by reflection.
-		System.Type t = typeof(PathRenderer).Assembly.GetType("ShowHint");
-		object hint = System.Activator.CreateInstance(t, renderer, Color.green);
-		System.Action<string, object[]> call = (m, a) => t.GetMethod(m).Invoke(hint, a);
-		call("BeginPath", null);
-		Assert.True(level.answer.FindPath(level.answer.FindStartBlock(), 0, p => call("AddPathPoint", new object[] { 0, new Vector2(p.x, p.y) })));
-		call("EndPath", null);
-		call("Show", null);
+		var hint = new ShowHint(renderer, Color.green);
+		hint.BeginPath();
+		Assert.True(level.answer.FindPath(level.answer.FindStartBlock(), 0, p => hint.AddPathPoint(0, new Vector2(p.x, p.y))));
+		hint.EndPath();
+		hint.Show();
 
 		// 6 cells: 5 steps of two half rects, none showing yet.
 		Assert.Equal(10, renderer.rects.Count);
@@ -98,7 +95,7 @@ public class HintsAdsTests : GameTest
 		}
 		Assert.True(minA < 0.3f);
 		Assert.Equal(1f, renderer.Color.a, 3);
-		call("Hide", null);
+		hint.Hide();
 		Assert.False(renderer.Visible);
 	}
 
