@@ -20,11 +20,16 @@ static class Program
     }
 
     /// <summary>
-    /// What a scene file carries beside the scene script: the carousel's item spacing, the Debug
-    /// screen's row (a Text), the ads test screen's panels.
+    /// What a scene file carries beside the scene script: the editor's popups hidden, the carousel's
+    /// item spacing, the Debug screen's row (a Text), the ads test screen's panels.
     /// </summary>
     static void Layout(string name, GameObject root)
     {
+        if (name == "LevelEdit")
+        {
+            root.GetComponent<LevelEditScene>().copyFromPopup.gameObject.SetActive(false);
+            root.GetComponent<LevelEditScene>().verifyLevelsPopup.gameObject.SetActive(false);
+        }
         if (name == "Debug") { root.GetComponent<DebugScene>().logList.itemTemplate.AddComponent<Text>(); }
         if (name == "AdsTest")
         {

@@ -92,6 +92,24 @@ public class CharactersTests : GameTest
 	}
 
 	[Fact]
+	public void BackKeyRunsTheStoredBackActionOnceThenGoesToMain()
+	{
+		Host.LoadScene("Main");
+		int backs = 0;
+		CharactersScene.Load(SceneScript.Current, prev => backs++);
+		Host.Run(1);
+		Assert.IsType<CharactersScene>(SceneScript.Current);
+		Host.PressKey(KeyCode.Escape);
+		Host.Run(1);
+		Assert.Equal(1, backs);
+		Assert.Equal("Characters", SceneManager.GetActiveScene().name);
+		Host.PressKey(KeyCode.Escape);
+		Host.Run(1);
+		Assert.Equal(1, backs);
+		Assert.Equal("Main", SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
 	public void GachaAnimationRunsItsSequenceThenCallsBack()
 	{
 		var g = Host.Build<CharGachaControl>();
