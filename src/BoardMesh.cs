@@ -52,7 +52,8 @@ public class BoardMesh : MonoBehaviour
         HideDragging();
     }
 
-    static Vector2 Pos(BaseEventData e)
+    // The screen position of a pointer event.
+    public static Vector2 Pos(BaseEventData e)
     {
         return ((PointerEventData)e).position;
     }

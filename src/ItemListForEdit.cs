@@ -30,15 +30,10 @@ public class ItemListForEdit : MonoBehaviour
             item.transform.localPosition = new Vector3(i * itemSize, 0, 0);
             item.AddComponent<Text>().text = BoardMesh.CharOf(GetBlockData(i)).ToString();
             var trigger = item.AddComponent<EventTrigger>();
-            UIUtil.AddDelegate(trigger, EventTriggerType.BeginDrag, (BaseEventData e) => onBeginDrag(index, Pos(e)));
-            UIUtil.AddDelegate(trigger, EventTriggerType.Drag, (BaseEventData e) => onDrag(index, Pos(e)));
-            UIUtil.AddDelegate(trigger, EventTriggerType.EndDrag, (BaseEventData e) => onEndDrag(index, Pos(e)));
+            UIUtil.AddDelegate(trigger, EventTriggerType.BeginDrag, (BaseEventData e) => onBeginDrag(index, BoardMesh.Pos(e)));
+            UIUtil.AddDelegate(trigger, EventTriggerType.Drag, (BaseEventData e) => onDrag(index, BoardMesh.Pos(e)));
+            UIUtil.AddDelegate(trigger, EventTriggerType.EndDrag, (BaseEventData e) => onEndDrag(index, BoardMesh.Pos(e)));
         }
-    }
-
-    static Vector2 Pos(BaseEventData e)
-    {
-        return ((PointerEventData)e).position;
     }
 
     public BlockData GetBlockData(int index)

@@ -9,11 +9,7 @@ public static class LoadingPopup
     public static void Show(string name, string msg, float seconds)
     {
         Hide(name);
-        Canvas canvas = SceneScript.Current ? SceneScript.Current.popupCanvas : null;
-        if (!canvas)
-        {
-            canvas = new GameObject("Canvas").AddComponent<Canvas>();
-        }
+        Canvas canvas = PopupCanvas();
 
         GameObject g = new GameObject(name);
         g.transform.SetParent(canvas.transform, false);
@@ -25,6 +21,15 @@ public static class LoadingPopup
         text.text = msg;
 
         Object.Destroy(g, seconds);
+    }
+
+    /// <summary>
+    /// The current scene's popup canvas, or a new canvas where there is none.
+    /// </summary>
+    public static Canvas PopupCanvas()
+    {
+        Canvas canvas = SceneScript.Current ? SceneScript.Current.popupCanvas : null;
+        return canvas ? canvas : new GameObject("Canvas").AddComponent<Canvas>();
     }
 
     public static void Hide(string name)

@@ -11,11 +11,7 @@ public static class WaitPopup
     public static void Show()
     {
         if (view) return;
-        Canvas canvas = SceneScript.Current ? SceneScript.Current.popupCanvas : null;
-        if (!canvas)
-        {
-            canvas = new GameObject("Canvas").AddComponent<Canvas>();
-        }
+        Canvas canvas = LoadingPopup.PopupCanvas();
 
         view = new GameObject("WaitPopup");
         view.transform.SetParent(canvas.transform, false);
