@@ -12,4 +12,10 @@ public static class AdsHelper
 	
 	public static AdsProvider normalAd = new AdmobInterstitialAd();
 	public static AdsProvider rewardedAd = new UnityAdsHelper("rewardedVideo");
+
+	// The rewarded video starts loading at once, so the hint popup can offer it.
+	static AdsHelper()
+	{
+		rewardedAd.StartLoad();
+	}
 }

@@ -22,8 +22,8 @@ public class HintsAdsTests : GameTest
 		Assert.True(LevelPlayData.UseHint());
 		Assert.Equal(0, LevelPlayData.HintCount);
 
-		// No ad loaded: the ad row is off even with no hint left.
-		AdsHelper.rewardedAd = new AdmobInterstitialAd();
+		// The game started loading the ad; before a frame has passed it is not loaded, so the ad
+		// row is off even with no hint left.
 		HintItemUI[] rows = ShowPopup(popup);
 		Assert.Equal(IapProducts.NumHints + 1, rows.Length);
 		Assert.False(rows[0].button.Button.interactable);
@@ -33,8 +33,6 @@ public class HintsAdsTests : GameTest
 		Assert.Equal("12", rows[2].countText.text);
 		Assert.True(rows[2].bestIcon.enabled);
 
-		AdsHelper.rewardedAd = new UnityAdsHelper("rewardedVideo");
-		AdsHelper.rewardedAd.StartLoad();
 		Host.Step();
 		rows = ShowPopup(popup);
 		Assert.True(rows[0].button.Button.interactable);
