@@ -111,9 +111,8 @@ public class AdsTestControl : MonoBehaviour
         bool b = provider.Show(result => {
             status2 += string.Format(" / result={0}", result);
         });
-        // This overwrites any result a synchronous callback already appended; only later callbacks
-        // stay visible.
-        status2 = string.Format("Show={0}", b);
+        // Put before any result a synchronous callback already appended; later callbacks append.
+        status2 = string.Format("Show={0}", b) + status2;
     }
 
     public void OnDestroyBtn()

@@ -50,13 +50,13 @@ class ShowHint {
 		int diff_line = 0;
 		int max_line = points_count;
 		if (points.Count > 1) {
-			int min_line = 0;
+			int min_line = max_line;
 			for (int i = 1; i < points.Count; i++) {
 				points_count += points[i].Count;
 				
-				// Only the last pair of paths sets these bounds.
-				max_line = System.Math.Max(points[i-1].Count, points[i].Count);
-				min_line = System.Math.Min(points[i-1].Count, points[i].Count);
+				// The longest and shortest of all paths set these bounds.
+				max_line = System.Math.Max(max_line, points[i].Count);
+				min_line = System.Math.Min(min_line, points[i].Count);
 			}
 			
 			for (int i = 0; i < min_line; i++) {

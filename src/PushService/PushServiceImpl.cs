@@ -82,13 +82,9 @@ namespace PushService
             }
         }
 
-        /// <summary>
-        /// Throws if a notification opens while there are no subscribers, because the event is
-        /// invoked without a null check.
-        /// </summary>
         private void OnPostPushMessageSuccess(onPostPushNotificationSender sender)
         {
-            OnPostPushOpened(sender);
+            if (OnPostPushOpened != null) OnPostPushOpened(sender);
         }
 
         private PushServiceImpl buildPushServicePlatform()

@@ -95,6 +95,15 @@ public class HintsAdsTests : GameTest
 		Assert.Equal(1f, renderer.Color.a, 3);
 		hint.Hide();
 		Assert.False(renderer.Visible);
+
+		// Paths of 2, 5, 3 and 3 cells: every segment of each is drawn.
+		hint.initPointsCount(4);
+		hint.BeginPath();
+		int[] lengths = { 2, 5, 3, 3 };
+		for (int j = 0; j < lengths.Length; j++)
+			for (int i = 0; i < lengths[j]; i++) hint.AddPathPoint(j, new Vector2(i, j));
+		hint.Show();
+		Assert.Equal(2 * (1 + 4 + 2 + 2), renderer.rects.Count);
 	}
 
 	[Fact]

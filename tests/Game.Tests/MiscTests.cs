@@ -85,9 +85,10 @@ public class MiscTests : GameTest
 	public void OpenedPushNotificationReachesSubscriber()
 	{
 		var got = new List<Dictionary<string, object>>();
-		PushServiceMgr.Instance.OnPostPushOpened += s => got.Add(s.dic);
 		PushServiceMgr.Instance.StartInit();
 		var data = new Dictionary<string, object> { { "cube", 25 } };
+		OneSignal.OpenNotification(data);
+		PushServiceMgr.Instance.OnPostPushOpened += s => got.Add(s.dic);
 		OneSignal.OpenNotification(data);
 		Assert.Same(data, Assert.Single(got));
 	}
