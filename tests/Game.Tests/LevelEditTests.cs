@@ -48,7 +48,7 @@ public class LevelEditTests : GameTest
 	}
 
 	[Fact]
-	public void Job1_OpensFirstLevelWithDropdownsFilled()
+	public void OpensFirstLevelWithDropdownsFilled()
 	{
 		Open();
 		Assert.Equal(A1, Board);
@@ -59,7 +59,7 @@ public class LevelEditTests : GameTest
 	}
 
 	[Fact]
-	public void Job2_ClickTurnsDragMovesOrDeletesPaletteAndStarsPlace()
+	public void ClickTurnsDragMovesOrDeletesPaletteAndStarsPlace()
 	{
 		Open();
 		BoardTrigger.OnPointerClick(Cell(3, 0));
@@ -77,7 +77,7 @@ public class LevelEditTests : GameTest
 	}
 
 	[Fact]
-	public void Job3_SizeEmptiesBoardOtherDropdownsLoadOrFail()
+	public void SizeEmptiesBoardOtherDropdownsLoadOrFail()
 	{
 		Open();
 		ui.sizeDropdown.value = 1;
@@ -105,7 +105,7 @@ public class LevelEditTests : GameTest
 	}
 
 	[Fact]
-	public void Job4_SaveKeepsBoardsInLevelAndLoadPutsThemBack()
+	public void SaveKeepsBoardsInLevelAndLoadPutsThemBack()
 	{
 		Open();
 		BoardTrigger.OnPointerClick(Cell(3, 0));
@@ -123,7 +123,7 @@ public class LevelEditTests : GameTest
 	}
 
 	[Fact]
-	public void Job5_CopyFromAnotherLevel()
+	public void CopyFromAnotherLevel()
 	{
 		Open();
 		var p = scene.copyFromPopup;
@@ -144,7 +144,7 @@ public class LevelEditTests : GameTest
 	}
 
 	[Fact]
-	public void Job6_VerifyStopsAtFirstMissingLevel()
+	public void VerifyStopsAtFirstMissingLevel()
 	{
 		Open();
 		var v = scene.verifyLevelsPopup;
@@ -158,7 +158,7 @@ public class LevelEditTests : GameTest
 	}
 
 	[Fact]
-	public void Job7_PlayTestGetsACopyThroughLoading()
+	public void PlayTestGetsACopyThroughLoading()
 	{
 		Open();
 		Click(ui.playBtn);
@@ -175,7 +175,7 @@ public class LevelEditTests : GameTest
 	}
 
 	[Fact]
-	public void Job8_BackKeyFadesThroughLoadingAndTheEditorComesBackAsLeft()
+	public void BackKeyFadesThroughLoadingAndTheEditorComesBackAsLeft()
 	{
 		Open();
 		Host.PressKey(KeyCode.Escape);
