@@ -4,7 +4,7 @@ public class AchievementsMgr
     /// Static and never saved, so after a restart the first game over checks every star achievement
     /// again.
     /// </summary>
-    private static int LastCheckStarCountKey;
+    private static int lastCheckStarCount;
 
     public void Init()
     {
@@ -27,7 +27,7 @@ public class AchievementsMgr
             return ;
         }
 
-        int oldStarCount = LastCheckStarCountKey;
+        int oldStarCount = lastCheckStarCount;
         int numStarsCollected = LevelPlayData.GetNumStarsCollected();
 
         if (numStarsCollected <= oldStarCount) return ;
@@ -41,6 +41,6 @@ public class AchievementsMgr
             }
         });
 
-        LastCheckStarCountKey = numStarsCollected;
+        lastCheckStarCount = numStarsCollected;
     }
 }

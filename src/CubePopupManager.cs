@@ -26,7 +26,7 @@ public class CubePopupManager : MonoBehaviour {
     /// Static, so the last checked star count survives scene reloads within a session. Zero means
     /// it has not been set yet.
     /// </summary>
-    static int LastCheckStarCountKey = 0;
+    static int lastCheckStarCount = 0;
     public Transform trCanvasPopup;
 
     public void AddCubePopup(CubeInfo info)
@@ -176,12 +176,10 @@ public class CubePopupManager : MonoBehaviour {
     /// </summary>
     void SetLastStarCount(int nStar)
     {
-        int temp = LastCheckStarCountKey;
-
-        if (temp >= nStar)
+        if (lastCheckStarCount >= nStar)
             return;
 
-        LastCheckStarCountKey = nStar;
+        lastCheckStarCount = nStar;
     }
 
     int GetLastStarCount()
@@ -189,10 +187,10 @@ public class CubePopupManager : MonoBehaviour {
         int nStar = LevelPlayData.GetNumStarsCollected();
 
         // The first read seeds the store with the current count.
-        if (LastCheckStarCountKey == 0)
-            return LastCheckStarCountKey = nStar;
+        if (lastCheckStarCount == 0)
+            return lastCheckStarCount = nStar;
 
-        return LastCheckStarCountKey;
+        return lastCheckStarCount;
     }
 
 
