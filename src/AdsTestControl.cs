@@ -22,7 +22,7 @@ public class AdsTestControl : MonoBehaviour
     public ButtonControl destroyBtn;
 
     private AdsProvider provider;
-    private string status2;
+    private string actionStatus;
 
     void Start()
     {
@@ -48,8 +48,8 @@ public class AdsTestControl : MonoBehaviour
         if (provider.IsLoaded) {
             s += "Loaded ";
         }
-        if (!string.IsNullOrEmpty(status2)) {
-            s += "\n" + status2;
+        if (!string.IsNullOrEmpty(actionStatus)) {
+            s += "\n" + actionStatus;
         }
 
         statusText.text = s;
@@ -97,22 +97,22 @@ public class AdsTestControl : MonoBehaviour
         if (!CreateProvider()) return ;
 
         bool b = provider.StartLoad();
-        status2 = string.Format("StartLoad={0}", b);
+        actionStatus = string.Format("StartLoad={0}", b);
     }
 
     public void OnActionBtn()
     {
         if (!CreateProvider()) return ;
 
-        // Cleared before Show because the callback appends to status2 and may run before Show
+        // Cleared before Show because the callback appends to actionStatus and may run before Show
         // returns.
-        status2 = string.Empty;
+        actionStatus = string.Empty;
 
         bool b = provider.Show(result => {
-            status2 += string.Format(" / result={0}", result);
+            actionStatus += string.Format(" / result={0}", result);
         });
         // Put before any result a synchronous callback already appended; later callbacks append.
-        status2 = string.Format("Show={0}", b) + status2;
+        actionStatus = string.Format("Show={0}", b) + actionStatus;
     }
 
     public void OnDestroyBtn()
