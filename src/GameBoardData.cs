@@ -111,7 +111,7 @@ public class GameBoardData
 
 	public int CountBlockWithType(BlockType blockType)
 	{
-		int block = 0;
+		int count = 0;
 
 		for (var i = 0; i < blocks.Count; i++)
 		{
@@ -119,11 +119,11 @@ public class GameBoardData
 
 			if (b.type == blockType)
 			{
-				block++;
+				count++;
 			}
 		}
 
-		return block;
+		return count;
 	}
 
 	public Int2 FindStartBlock()

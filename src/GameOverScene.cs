@@ -26,8 +26,8 @@ public class GameOverScene : GameSceneControl {
 			AnalyticsUtil.OnStartScene("GameResult " + gameResult.Result.gameMode);
 			
 			// The level's stars before GameData.OnGameOver saved this result.
-			bool isNewReccord = gameResult.Result.StarCount > gameResult.PrevNumStars;
-			titleText.text = Translations.Instance.GetTextValue(isNewReccord ? "game result/new record" : "game result/level cleared");
+			bool isNewRecord = gameResult.Result.StarCount > gameResult.PrevNumStars;
+			titleText.text = Translations.Instance.GetTextValue(isNewRecord ? "game result/new record" : "game result/level cleared");
 			
 			lightBulbs.Value = 0;
 			if(gameResult.Result.Succeeded) {

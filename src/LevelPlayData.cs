@@ -38,8 +38,8 @@ public class LevelPlayData {
 	/// <summary>
 	/// Stages from 13 up count as hell stages.
 	/// </summary>
-	public static bool IsHellStage(int sateID) {
-		return sateID >= HellStageStartIndex;
+	public static bool IsHellStage(int stageID) {
+		return stageID >= HellStageStartIndex;
 	}
 	
 	public static int CurrentMode {
@@ -245,8 +245,8 @@ public class LevelPlayData {
 		if(CanUseHint) {
 			// Earned or bought hints are spent first, so the free hint's cooldown only restarts
 			// when none are left.
-			if(AdditoinalHintCount > 0) {
-				--AdditoinalHintCount;
+			if(AdditionalHintCount > 0) {
+				--AdditionalHintCount;
 			}
 			else {
 				SetHintTime(TimeManager.Now);
@@ -256,15 +256,15 @@ public class LevelPlayData {
 		return false;
 	}
 	
-	private static readonly string AdditoinalHintCountKey = "HintCount";
-	private static int AdditoinalHintCount {
-		get { return PlayerPrefs.GetInt(AdditoinalHintCountKey); }
-		set { PlayerPrefs.SetInt(AdditoinalHintCountKey, value); }
+	private static readonly string AdditionalHintCountKey = "HintCount";
+	private static int AdditionalHintCount {
+		get { return PlayerPrefs.GetInt(AdditionalHintCountKey); }
+		set { PlayerPrefs.SetInt(AdditionalHintCountKey, value); }
 	}
 	
 	public static int HintCount {
 		get {
-			int v = AdditoinalHintCount;
+			int v = AdditionalHintCount;
 			// Ready free hint adds one to the count, e.g. 2 bought plus an expired cooldown gives
 			// 3.
 			if(HintCoolTime <= 0) ++v;
@@ -273,11 +273,11 @@ public class LevelPlayData {
 	}
 	
 	public static void AddHintCount(int v) {
-		AdditoinalHintCount += v;
+		AdditionalHintCount += v;
 	}
 	
 	public static void ClearHintCount() {
-		AdditoinalHintCount = 0;
+		AdditionalHintCount = 0;
 		SetHintTime(0);
 	}
 	
@@ -311,13 +311,13 @@ public class LevelPlayData {
 		levelCache.UpdateInfo(key, info);
 		
 		if(info.numStars != levelInfo.numStars) {
-			int diffrence = info.numStars - levelInfo.numStars;
+			int difference = info.numStars - levelInfo.numStars;
 			
 			StageInfo stageInfo = GetStageInfo(modeID, stageID);
-			stageInfo.collectedNumStars += diffrence;
+			stageInfo.collectedNumStars += difference;
 			UpdateStageInfo(modeID, stageID, stageInfo);
 			
-			OnStarsAdded(diffrence);
+			OnStarsAdded(difference);
 		}
 	}
 	public static bool UnlockLevel(int modeID, int stageID, int levelID) {

@@ -85,22 +85,22 @@ class ShowHint {
 					Vector2 prev_pos = (cpos[i-1]);
 					Vector2 pos = cpos[i];
 					
-					Vector2 harf_pos = (prev_pos + pos) * 0.5f;
-					Vector2 harf_offer = (pos - prev_pos).normalized * (width * 0.5f);
+					Vector2 half_pos = (prev_pos + pos) * 0.5f;
+					Vector2 half_offset = (pos - prev_pos).normalized * (width * 0.5f);
 					
-					Vector2 prev_pos2 = prev_pos - harf_offer;
-					Vector2 pos2 = pos - harf_offer;
+					Vector2 prev_pos2 = prev_pos - half_offset;
+					Vector2 pos2 = pos - half_offset;
 					
 					//最初と最後の延長
 					if (i == 1 || (j != 0 && i == diff_line )) { 
-						prev_pos2 =  prev_pos2 + harf_offer * 2;
+						prev_pos2 =  prev_pos2 + half_offset * 2;
 					}
 					if (i == cpos.Count-1) {
-						pos2 = pos2 + harf_offer * 2;
+						pos2 = pos2 + half_offset * 2;
 					}
 					
-					renderer.Line(prev_pos2, harf_pos, width);
-					renderer.Line(harf_pos, pos2, width);
+					renderer.Line(prev_pos2, half_pos, width);
+					renderer.Line(half_pos, pos2, width);
 				}
 				
 				if (diff_line  > i) {
