@@ -170,8 +170,7 @@ public class CubePopupCtrl : MonoBehaviour
         }
         else
         {
-            string text = string.Empty;
-            descText.text = text;
+            descText.text = string.Empty;
         }
     }
 

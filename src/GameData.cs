@@ -50,11 +50,10 @@ internal class PlayerPrefInt
             return val.Value;
         }
         set {
-            int newValue = value;
             // Reading Value here forces the initial load, so a write equal to the stored value
             // skips a disk write.
-            if (this.Value != newValue) {
-                val.Value = newValue;
+            if (this.Value != value) {
+                val.Value = value;
                 PlayerPrefs.SetInt(keyName, val.Value);
             }
         }
@@ -85,9 +84,8 @@ internal class PlayerPrefString
             return val;
         }
         set {
-            string newValue = value;
-            if (val != newValue) {
-                val = newValue;
+            if (val != value) {
+                val = value;
                 PlayerPrefs.SetString(keyName, val);
             }                
         }

@@ -125,7 +125,7 @@ public class GameDataServer {
 			string fileName = string.Format("levels/{0:00}-{1:00}/{2:00}", mode, stage, level);
 			TextAsset dataAsset = Resources.Load<TextAsset>(fileName);
 			if(dataAsset == null) {
-				string reason = string.Format("File not found!");
+				string reason = "File not found!";
 				Debug.LogError(reason);
 				owner.OnLoadLevelFailed(mode, stage, level, reason);
 				yield break;

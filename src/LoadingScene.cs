@@ -63,7 +63,6 @@ public class LoadingScene : MonoBehaviour
 
     void OnLoadingCompleted()
     {
-        string nextLevel = nextSceneName;
-        Application.LoadLevel(nextLevel);
+        Application.LoadLevel(nextSceneName);
     }
 }

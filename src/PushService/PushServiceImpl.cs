@@ -38,9 +38,7 @@ namespace PushService
         {
             if (result != null && _listener != null)
             {
-                OSNotificationPayload payload = result.notification.payload;
-                var obj = payload.additionalData;
-                _listener(new onPostPushNotificationSender(obj, this));
+                _listener(new onPostPushNotificationSender(result.notification.payload.additionalData, this));
             }
         }
     }
@@ -89,9 +87,7 @@ namespace PushService
 
         private PushServiceImpl buildPushServicePlatform()
         {
-            PushServiceImpl impl = null;
-            impl = new PushServiceOneSignal();
-            return impl;
+            return new PushServiceOneSignal();
         }
     }
 }
