@@ -168,13 +168,13 @@ public class VerifyLevelsPopup : MonoBehaviour, GameDataServerListener
         // Every mode except move mode needs exactly 3 stars on both boards.
         if (!LevelPlayData.IsMoveMode(modeID))
         {
-            if (data.answer.CountBlocks(d => { return d.item; }) != 3)
+            if (data.answer.CountBlocks(d => { return d.item; }) != LevelPlayData.NumStarsPerLevel)
             {
                 LogError(name + "-A", "incorrect number of stars.");
                 return false;
             }
 
-            if (data.puzzle.CountBlocks(d => { return d.item; }) != 3)
+            if (data.puzzle.CountBlocks(d => { return d.item; }) != LevelPlayData.NumStarsPerLevel)
             {
                 LogError(name + "-Q", "incorrect number of stars.");
                 return false;
