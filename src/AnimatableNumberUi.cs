@@ -73,7 +73,7 @@ public class AnimatableNumberUi : IUiHighlightFxContext, NumberAnimationContext
     #region NumberAnimationContext
     void NumberAnimationContext.OnValueChanged(double v, bool firstUpdate)
     {
-        bool flag = false;
+        bool notified = false;
         // Nothing fires unless the value changed, except on the first update (even for 0).
         if (doubleValue != v || firstUpdate) {
             doubleValue = v;
@@ -81,7 +81,7 @@ public class AnimatableNumberUi : IUiHighlightFxContext, NumberAnimationContext
                 onDoubleValueChanged(doubleValue);
                 // The highlight fires only when a listener exists, so with no callbacks set there
                 // is no wobble.
-                flag = true;
+                notified = true;
             }
 
             // The 0.01 bias absorbs float error, so 4.9999 counts as 5 and not 4.
@@ -92,13 +92,13 @@ public class AnimatableNumberUi : IUiHighlightFxContext, NumberAnimationContext
                 this.intValue = n;
                 if (this.onIntValueChanged != null) {
                     this.onIntValueChanged(this.intValue);
-                    flag = true;
+                    notified = true;
                 }
             }
         }
 
         // The first value is shown without a highlight.
-        if (!firstUpdate && flag) {
+        if (!firstUpdate && notified) {
             Fire();
         }
     }

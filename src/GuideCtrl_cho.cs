@@ -127,34 +127,34 @@ public class GuideCtrl_cho : MonoBehaviour
     /// </summary>
     public void OnPrevBtn()
     {
-        GUIDE temp = GUIDE.Null;
+        GUIDE prevGuide = GUIDE.Null;
 
         if (curGuide == GUIDE.Star)
-            temp = GUIDE.Play;
+            prevGuide = GUIDE.Play;
         
         if (curGuide == GUIDE.Move)
-            temp = GUIDE.Star;
+            prevGuide = GUIDE.Star;
 
         if (curGuide == GUIDE.Twin)
-			temp = GUIDE.Move;
+			prevGuide = GUIDE.Move;
 
-        Init(temp);
+        Init(prevGuide);
         PopupGuide();
     }
     public void OnNextBtn()
     {
-        GUIDE temp = GUIDE.Null;
+        GUIDE nextGuide = GUIDE.Null;
 
         if (curGuide == GUIDE.Play)
-            temp = GUIDE.Star;
+            nextGuide = GUIDE.Star;
 
         if (curGuide == GUIDE.Star)
-            temp = GUIDE.Move;
+            nextGuide = GUIDE.Move;
 
         if (curGuide == GUIDE.Move)
-            temp = GUIDE.Twin;
+            nextGuide = GUIDE.Twin;
 
-        Init(temp);
+        Init(nextGuide);
         PopupGuide();
     }
     #endregion

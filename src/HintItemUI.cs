@@ -32,10 +32,10 @@ public class HintItemUI : MonoBehaviour {
 				bestIcon.enabled = true;
 			}
 			
-			string cnt1, cnt2;
-			IapProducts.GetHintCountAt(index, out cnt1, out cnt2);
-			countText.text = cnt1;
-			countText2.text = cnt2;
+			string countStr, bonusStr;
+			IapProducts.GetHintCountAt(index, out countStr, out bonusStr);
+			countText.text = countStr;
+			countText2.text = bonusStr;
 			
 			IapProduct product = IapManager.Instance.ProductFromId(IapProducts.Hint(index));
 			buttonText.text = product.localizedPriceString;
